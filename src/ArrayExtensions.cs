@@ -17,9 +17,13 @@ public static class ArrayExtensions
     /// <param name="includeCenter">should we include the first element in our result</param>
     public static List<T> GetCircle<T>(this T[,] array, Vector2Int center, int radius, bool includeCenter = true)
     {
-        // Only the center cell is returned. Radius and includeCenter are not read.
         List<T> result = new();
-        result.AddIfNotNull((T)array.InPosition<T>(center.x, center.y));
+        for (int x = center.x - radius; x <= center.x + radius; x++)
+        for (int y = center.y - radius; y <= center.y + radius; y++)
+            if ((x - center.x) * (x - center.x) + (y - center.y) * (y - center.y) <= radius * radius &&
+                (includeCenter || x != center.x || y != center.y) && array.IsWithinBounds(x, y))
+                result.Add(array[x, y]);
+
         return result;
     }
 
@@ -77,12 +81,12 @@ public static class ArrayExtensions
         bool includeCenter = true)
     {
         // Cells outside the source stay default(T), so the result is always (2r+1)x(2r+1), even at
-        // the edges. includeCenter is not read.
+        // the edges. Without includeCenter the center stays default(T) too.
         T[,] filledSquare = new T[2 * radius + 1, 2 * radius + 1];
 
         for (int x = 0; x < 2 * radius + 1; x++)
         for (int y = 0; y < 2 * radius + 1; y++)
-            if (array.IsWithinBounds(center.x - radius + x, center.y - radius + y))
+            if (array.IsWithinBounds(center.x - radius + x, center.y - radius + y) && (includeCenter || x != radius || y != radius))
                 filledSquare[x, y] = array[center.x - radius + x, center.y - radius + y];
 
         return filledSquare;
@@ -443,9 +447,7 @@ public static class ArrayExtensions
 
     public static List<T> GetLastRows<T>(this T[,] array, int rows)
     {
-        // The range ends at GetLength(1) inclusive. That last row lies outside the grid, so its
-        // cells come back null and are dropped.
-        return array.GetRows(array.GetLength(1) - rows, array.GetLength(1));
+        return array.GetRows(array.GetLength(1) - rows, array.GetLength(1) - 1);
     }
 
     public static List<T> GetColumns<T>(this T[,] array, int firstColumn, int lastColumn)
@@ -464,8 +466,6 @@ public static class ArrayExtensions
 
     public static List<T> GetLastColumns<T>(this T[,] array, int columns)
     {
-        // The range ends at GetLength(0) inclusive. That last column lies outside the grid, so its
-        // cells come back null and are dropped.
-        return array.GetColumns(array.GetLength(0) - columns, array.GetLength(0));
+        return array.GetColumns(array.GetLength(0) - columns, array.GetLength(0) - 1);
     }
 }
