@@ -50,7 +50,7 @@ public static class ArrayExtensions
         bool includeCenter = false)
     {
         List<T> result = new();
-        if (includeCenter) result.AddIfNotNull((T)array.InPosition<T>(center.x, center.y));
+        if (includeCenter && array.InPosition<T>(center.x, center.y) is T centerCell) result.Add(centerCell);
 
         //                   from ------------ to ------------  
         // line 0 (top)   = -r,+r  - +r,+r  =  2r+1 east to -> 
@@ -133,7 +133,7 @@ public static class ArrayExtensions
 
         // Cells outside the grid come back null and are dropped, so the result can be shorter than
         // length.
-        if (includeStart) result.AddIfNotNull((T)array.InPosition<T>(start.x, start.y));
+        if (includeStart && array.InPosition<T>(start.x, start.y) is T startCell) result.Add(startCell);
         // Step 0 is the start cell itself, which includeStart already handles.
         for (int i = 1; i < length; i++)
         {
@@ -174,7 +174,7 @@ public static class ArrayExtensions
                     throw new ArgumentOutOfRangeException(nameof(direction), direction, null);
             }
 
-            result.AddIfNotNull((T)array.InPosition<T>(x, y));
+            if (array.InPosition<T>(x, y) is T cell) result.Add(cell);
         }
 
         return result;
@@ -191,7 +191,7 @@ public static class ArrayExtensions
     {
         List<T> result = new();
 
-        if (includeCenter) result.AddIfNotNull((T)InPosition<T>(array, center.x, center.y));
+        if (includeCenter && InPosition<T>(array, center.x, center.y) is T centerCell) result.Add(centerCell);
         // A length of radius+1 with the start excluded yields exactly radius cells per arm.
         result.AddRange(array.GetLine(center, radius + 1, Directions.N, false));
         result.AddRange(array.GetLine(center, radius + 1, Directions.E, false));
@@ -209,7 +209,7 @@ public static class ArrayExtensions
     {
         List<T> result = new();
 
-        if (includeCenter) result.AddIfNotNull((T)InPosition<T>(array, center.x, center.y));
+        if (includeCenter && InPosition<T>(array, center.x, center.y) is T centerCell) result.Add(centerCell);
         result.AddRange(array.GetLine(center, radius + 1, Directions.NE, false));
         result.AddRange(array.GetLine(center, radius + 1, Directions.SE, false));
         result.AddRange(array.GetLine(center, radius + 1, Directions.SW, false));
@@ -229,7 +229,7 @@ public static class ArrayExtensions
     {
         List<T> result = new();
 
-        if (includeCenter) result.AddIfNotNull((T)array.InPosition<T>(center.x, center.y));
+        if (includeCenter && array.InPosition<T>(center.x, center.y) is T centerCell) result.Add(centerCell);
 
         //           (angle)                         (angle)
         // N == 0   = x - (angle)/2 ; y + radius - >  x  + (angle)/2 ; y + radius    
@@ -252,16 +252,16 @@ public static class ArrayExtensions
                         switch (direction)
                         {
                             case Directions.N:
-                                result.AddIfNotNull((T)array.InPosition<T>(center.x + a, center.y + r));
+                                if (array.InPosition<T>(center.x + a, center.y + r) is T north) result.Add(north);
                                 break;
                             case Directions.S:
-                                result.AddIfNotNull((T)array.InPosition<T>(center.x + a, center.y - r));
+                                if (array.InPosition<T>(center.x + a, center.y - r) is T south) result.Add(south);
                                 break;
                             case Directions.E:
-                                result.AddIfNotNull((T)array.InPosition<T>(center.x + r, center.y + a));
+                                if (array.InPosition<T>(center.x + r, center.y + a) is T east) result.Add(east);
                                 break;
                             case Directions.W:
-                                result.AddIfNotNull((T)array.InPosition<T>(center.x - r, center.y + a));
+                                if (array.InPosition<T>(center.x - r, center.y + a) is T west) result.Add(west);
                                 break;
                         }
 
@@ -328,7 +328,7 @@ public static class ArrayExtensions
     {
         List<T> result = new();
 
-        if (includeCenter) result.AddIfNotNull((T)array.InPosition<T>(center.x, center.y));
+        if (includeCenter && array.InPosition<T>(center.x, center.y) is T centerCell) result.Add(centerCell);
         // The parts exclude the center so that it is added at most once.
         result.AddRange(array.GetX(center, radius, false));
         result.AddRange(array.GetCross(center, radius, false));
@@ -419,7 +419,8 @@ public static class ArrayExtensions
 
     private static object InPosition<T>(this T[,] array, Vector2Int position)
     {
-        // Returns null instead of throwing. Callers cast the result and drop the nulls.
+        // Returns null instead of throwing. Callers keep only what matches T, so the nulls are dropped
+        // for value types too.
         if (position.x >= 0 && position.x < array.GetLength(0) && position.y >= 0 && position.y < array.GetLength(1))
             return array[position.x, position.y];
         return null;

@@ -12,6 +12,7 @@ public class EnemyBomb : MonoBehaviour
     private Vector3 _moveDir;
     private Rigidbody rigBod;
     private GridManager _gridManager;
+    private bool _hasDestroyedPath;
 
     [SerializeField]
     private List<AudioClip> _audioClips;
@@ -44,11 +45,12 @@ public class EnemyBomb : MonoBehaviour
                 return;
             }
             // Hitting an unfinished path tile bounces the bomb and also collapses the whole path
-            // through the grid manager.
+            // through the grid manager. The ray meets the path on every frame until the bomb turns,
+            // so the collapse starts only once.
             if (hit.transform.CompareTag("TempRock"))
             {
                 ReflectEnemy(hit);
-                DestroyPath();
+                if (!_hasDestroyedPath) DestroyPath();
             }
         }
     }
@@ -57,6 +59,7 @@ public class EnemyBomb : MonoBehaviour
     {
         // The coroutine runs on the grid manager, so the collapse keeps going however long this
         // bomb lives.
+        _hasDestroyedPath = true;
         _gridManager.StartCoroutine(_gridManager.DestroyTempPath());
         if (!_source.isPlaying)
         {

@@ -114,7 +114,7 @@ public class GridManager : MonoBehaviour
         }
         
         EnemyBomb enemy = Instantiate(EnemyBombPrefab);
-        enemy.AddInitialDir(_initialDirections.GetRandom());
+        enemy.AddInitialDir(_initialDirections.GetRandom().normalized);
         enemy.transform.position = new Vector3(pos.Coordinates.x, 0.75f, pos.Coordinates.y);
     }
 
@@ -146,6 +146,8 @@ public class GridManager : MonoBehaviour
         // Destroy takes effect at the end of the frame, while the grid slot is replaced right
         // away.
         if (Grid[coords.x, coords.y] is Grass copy) Destroy(copy.gameObject);
+        // The cell leaves the grass list, so no later pot or bomb is placed on it.
+        GrassTiles.Remove(Grid[coords.x, coords.y]);
         Grid[coords.x, coords.y] = null;
         
         Grid[coords.x, coords.y] = Instantiate(PotPrefb, transform);
@@ -307,8 +309,10 @@ public class GridManager : MonoBehaviour
     
     private void ChangeGrassToGround(List<Tile> grasses)
     {
-        // Recursive flood over the 8 neighbours, taking only Grass or Pot tiles not yet listed.
-        // Deep recursion grows with region size.
+        // Recursive flood over the 8 neighbours, taking only Grass or Pot tiles not yet listed. A
+        // first tile of another kind, such as ground beside the path, floods nothing. Deep
+        // recursion grows with region size.
+        grasses = grasses.FindAll(x => x.GetType() == typeof(Grass) || x.GetType() == typeof(Pot));
         _grassesInRight.AddRange(grasses);
 
         foreach (Tile tile in grasses)

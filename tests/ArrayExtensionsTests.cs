@@ -67,5 +67,8 @@ public class ArrayExtensionsTests
         Assert.Equal(new[] { 0, 1, 2, 3 }, grid.GetFirstColumns(1));
         Assert.Equal(new[] { 20, 21, 22, 23 }, grid.GetLastColumns(1));
         Assert.Equal(new[] { 10, 11, 12, 13 }, grid.GetColumns(1, 1));
+        // Cells past the edge are dropped for value types too.
+        Assert.Equal(new[] { 3, 13, 23 }, grid.GetRows(3, 4));
+        Assert.Equal(new[] { 3 }, grid.GetCone(new Vector2Int(0, 3), 3, 1));
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -110,13 +111,20 @@ public class GameTests
     }
 
     [Fact]
-    public void OnATieTheRightSideFills()
+    public void OnATieTheRightSideFillsAndTheRingsSideFillsNothing()
     {
         StartLevel(7, 3, 0);
         Scenes.Play("wwwwww");
         Engine.Run(2);
         Assert.IsType<Ground>(_grid.Grid[1, 1]);
         Assert.IsType<Grass>(_grid.Grid[5, 1]);
+
+        // A path beside the ring has only the ring on one side, so the other side stays grass.
+        StartLevel(8, 1, 0);
+        Scenes.Play("wa");
+        Engine.Run(2);
+        Assert.IsType<Ground>(_grid.Grid[1, 1]);
+        Assert.IsType<Grass>(_grid.Grid[2, 2]);
     }
 
     [Fact]
@@ -156,8 +164,13 @@ public class GameTests
     {
         StartLevel(8, 0, 3, bombs: 1);
         PlaceBomb(new Vector3(2, 0.75f, 6), new Vector3(0, 0, -1)).MoveForce = 1;
+        TextWriter output = System.Console.Out;
+        StringWriter log = new();
+        System.Console.SetOut(log);
         Scenes.Play("ddd");
         Engine.Run(3);
+        System.Console.SetOut(output);
+        Assert.Single(log.ToString().Split('\n'), line => line.Trim() == "Destroy This Path");
         Assert.All(_grid.TempGrounds, tile => Assert.Equal(-1, tile.transform.position.y, 0.01));
         Assert.Contains("YOU LOSE", Scenes.Board());
 
