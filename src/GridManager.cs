@@ -309,16 +309,15 @@ public class GridManager : MonoBehaviour
     
     private void ChangeGrassToGround(List<Tile> grasses)
     {
-        // Recursive flood over the 8 neighbours, taking only Grass or Pot tiles not yet listed. A
-        // first tile of another kind, such as ground beside the path, floods nothing. Deep
-        // recursion grows with region size.
-        grasses = grasses.FindAll(x => x.GetType() == typeof(Grass) || x.GetType() == typeof(Pot));
-        _grassesInRight.AddRange(grasses);
+        // Recursive flood over the 8 neighbours, taking only Grass or Pot tiles not yet listed, the
+        // first tiles too: ground beside the path floods nothing. Deep recursion grows with region
+        // size.
+        List<Tile> grassOrPots = grasses.FindAll(x => (x.GetType() == typeof(Grass) || x.GetType() == typeof(Pot)) && !_grassesInRight.Contains(x));
+        _grassesInRight.AddRange(grassOrPots);
 
-        foreach (Tile tile in grasses)
+        foreach (Tile tile in grassOrPots)
         {
-            List<Tile> grassOrPots = Grid.GetNeighbours(tile.Coordinates).FindAll(x => (x.GetType() == typeof(Grass) || x.GetType() == typeof(Pot)) && !_grassesInRight.Contains(x));
-            ChangeGrassToGround(grassOrPots);
+            ChangeGrassToGround(Grid.GetNeighbours(tile.Coordinates));
         }
     }
 
