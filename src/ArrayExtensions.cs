@@ -306,8 +306,6 @@ public static class ArrayExtensions
                             result.AddRange(array.GetLine(new Vector2Int(center.x, center.y + c), line, Directions.E));
                             break;
                     }
-
-                    ;
                 }
 
                 break;

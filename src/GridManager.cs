@@ -62,21 +62,19 @@ public class GridManager : MonoBehaviour
         List<Tile> list = Grid.ToList();
         // Returns the fraction of cells whose exact type is Ground, from 0 to 1. For example, 380
         // of 400 gives 0.95.
-        return list.Count(x => x.GetType() == typeof(Ground)) * 1f / list.Count * 1f;
+        return list.Count(x => x.GetType() == typeof(Ground)) * 1f / list.Count;
     }
 
     private void Awake()
     {
         _winScreen = FindObjectOfType<TextMeshProUGUI>();
-        Vector3 dir1 = new Vector3(1, 0, 1);
-        Vector3 dir2 = new Vector3(1, 0, -1);
-        Vector3 dir3 = new Vector3(-1, 0, 1);
-        Vector3 dir4 = new Vector3(-1, 0,-1);
-        _initialDirections = new List<Vector3>();
-        _initialDirections.Add(dir1);
-        _initialDirections.Add(dir2);
-        _initialDirections.Add(dir3);
-        _initialDirections.Add(dir4);
+        _initialDirections = new List<Vector3>
+        {
+            new Vector3(1, 0, 1),
+            new Vector3(1, 0, -1),
+            new Vector3(-1, 0, 1),
+            new Vector3(-1, 0, -1)
+        };
     }
 
     private void Start()
@@ -125,7 +123,7 @@ public class GridManager : MonoBehaviour
         _player.Die();
         foreach (Ground tempTile in TempGrounds)
         {
-            tempTile.transform.transform.DOMoveY(-1, 0.5f);
+            tempTile.transform.DOMoveY(-1, 0.5f);
             yield return _changeDelay;
         }
     }
@@ -160,8 +158,8 @@ public class GridManager : MonoBehaviour
 
     private void ChangePotToGround(Vector2Int coords)
     {
-        if (Grid[coords.x, coords.y] as Pot != null)
-            (Grid[coords.x, coords.y] as Pot)?.Explode(coords);
+        if (Grid[coords.x, coords.y] is Pot pot)
+            pot.Explode(coords);
         
         Grid[coords.x, coords.y] = null;
         
@@ -189,7 +187,7 @@ public class GridManager : MonoBehaviour
                 {
                     Grid[x, y] = Instantiate(GrassPrefab, transform);
                     Grid[x, y].InitializeTile(x, y);
-                    GrassTiles.Add(Grid[x, y] as Grass);
+                    GrassTiles.Add(Grid[x, y]);
                 }
             }
     }
@@ -333,7 +331,7 @@ public class GridManager : MonoBehaviour
         // The removed cell is put back as fresh grass and becomes a valid spawn spot again.
         Grid[coords.x, coords.y] = Instantiate(GrassPrefab, transform);
         Grid[coords.x, coords.y].InitializeTile(coords.x, coords.y);
-        GrassTiles.Add(Grid[coords.x, coords.y] as Grass);
+        GrassTiles.Add(Grid[coords.x, coords.y]);
 
     }
 }
