@@ -152,7 +152,7 @@ public class GridManager : MonoBehaviour
 
         Grid[coords.x, coords.y].InitializeTile(coords.x, coords.y, false);
         // The tile starts one unit below and rises to 0 over 0.25 s.
-        Grid[coords.x, coords.y].transform.localPosition -= new Vector3(0, 1, 0);
+        Grid[coords.x, coords.y].transform.localPosition -= Vector3.up;
         Grid[coords.x, coords.y].transform.DOMoveY(0, 0.25f);
     }
 
@@ -201,7 +201,7 @@ public class GridManager : MonoBehaviour
 
         Grid[coords.x, coords.y].InitializeTile(coords.x, coords.y);
         TempGrounds.Add(Grid[coords.x, coords.y] as Ground);
-        Grid[coords.x, coords.y].transform.localPosition -= new Vector3(0, 1, 0);
+        Grid[coords.x, coords.y].transform.localPosition -= Vector3.up;
         Grid[coords.x, coords.y].transform.DOMoveY(0, 0.25f);
 
         return Grid[coords.x, coords.y] as Ground;
@@ -216,7 +216,7 @@ public class GridManager : MonoBehaviour
 
         Grid[coords.x, coords.y].InitializeTile(coords.x, coords.y);
         ActiveGrounds.Add(Grid[coords.x, coords.y] as Ground);
-        Grid[coords.x, coords.y].transform.localPosition -= new Vector3(0, 1, 0);
+        Grid[coords.x, coords.y].transform.localPosition -= Vector3.up;
         Grid[coords.x, coords.y].transform.DOMoveY(0, 0.25f);
         return Grid[coords.x, coords.y] as Ground;
     }

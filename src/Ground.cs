@@ -8,7 +8,7 @@ public class Ground : Tile
     {
         player.CurrentCell = this;
         // The player stands on top of the tile.
-        player.transform.position = transform.position + new Vector3(0, 1, 0);
+        player.transform.position = transform.position + Vector3.up;
     }
 
     public void BecomeNormal()

@@ -18,6 +18,8 @@ namespace UnityEngine
         public float y = y;
         public float z = z;
 
+        public static Vector3 up => new(0, 1, 0);
+
         public float this[int axis] => axis == 0 ? x : axis == 1 ? y : z;
         public float magnitude => MathF.Sqrt(Dot(this, this));
         public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : this;
