@@ -84,7 +84,7 @@ public class GridManager : MonoBehaviour
         _player = Instantiate(PlayerPrefab);
         ActiveGrounds.GetRandom().Spawn(_player);
 
-        AddRandoms();
+        AddRandomPots();
         _winScreen.enabled = false;
         SpawnEnemies();
     }
@@ -128,7 +128,7 @@ public class GridManager : MonoBehaviour
         }
     }
 
-    private void AddRandoms()
+    private void AddRandomPots()
     {
         int numberOfPots = Random.Range(_designSettings.CurrentLevel.MinMaxPots.x, _designSettings.CurrentLevel.MinMaxPots.y);
 
@@ -143,7 +143,7 @@ public class GridManager : MonoBehaviour
     {
         // Destroy takes effect at the end of the frame, while the grid slot is replaced right
         // away.
-        if (Grid[coords.x, coords.y] is Grass copy) Destroy(copy.gameObject);
+        if (Grid[coords.x, coords.y] is Grass grass) Destroy(grass.gameObject);
         // The cell leaves the grass list, so no later pot or bomb is placed on it.
         GrassTiles.Remove(Grid[coords.x, coords.y]);
         Grid[coords.x, coords.y] = null;
@@ -209,7 +209,7 @@ public class GridManager : MonoBehaviour
 
     public Ground ChangeGrassToGround(Vector2Int coords)
     {
-        if (Grid[coords.x, coords.y] is Grass copy) Destroy(copy.gameObject);
+        if (Grid[coords.x, coords.y] is Grass grass) Destroy(grass.gameObject);
 
         Grid[coords.x, coords.y] = null;
         Grid[coords.x, coords.y] = Instantiate(GroundPrefab.GetRandom(), transform);
@@ -240,11 +240,11 @@ public class GridManager : MonoBehaviour
         
         // The left fill gathers its region into _grassesInRight. That region is then moved to
         // _grassesInLeft so the right fill starts from an empty list.
-        ChangeGrassToGround(new List<Tile>{left});
+        GatherRegion(new List<Tile>{left});
         _grassesInLeft.AddRange(_grassesInRight);
         _grassesInRight.Clear();
         
-        ChangeGrassToGround(new List<Tile>{right});
+        GatherRegion(new List<Tile>{right});
         // The smaller region is filled. On a tie, the right one is filled.
         StartCoroutine(_grassesInLeft.Count >= _grassesInRight.Count ? FillSection(_grassesInRight) : FillSection(_grassesInLeft));
     }
@@ -305,7 +305,7 @@ public class GridManager : MonoBehaviour
         YouLose.SetActive(true);
     }
     
-    private void ChangeGrassToGround(List<Tile> grasses)
+    private void GatherRegion(List<Tile> grasses)
     {
         // Recursive flood over the 8 neighbours, taking only Grass or Pot tiles not yet listed, the
         // first tiles too: ground beside the path floods nothing. Deep recursion grows with region
@@ -315,7 +315,7 @@ public class GridManager : MonoBehaviour
 
         foreach (Tile tile in grassOrPots)
         {
-            ChangeGrassToGround(Grid.GetNeighbours(tile.Coordinates));
+            GatherRegion(Grid.GetNeighbours(tile.Coordinates));
         }
     }
 
